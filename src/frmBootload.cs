@@ -91,9 +91,8 @@ namespace RT21_Setup
             while ((inputLine = hexFile.ReadLine()) != null)
             {
                
-                   // Only lines starting with ':' are sent; an empty line makes inputLine[0]
-                   // throw.
-                   if(inputLine[0] == ':')
+                   // Only lines starting with ':' are sent; empty lines are skipped too.
+                   if(inputLine.StartsWith(":"))
                    {
                        // Cleared so a 6 left from the previous line does not end this wait.
                        mainForm.InputChar = 0;
@@ -118,9 +117,9 @@ namespace RT21_Setup
 
                         i++;
                         // Gives a percentage when lines average 44 bytes: 500 lines of a
-                        // 44,000-byte file give 50. ProgressBar throws if the value passes its
-                        // Maximum of 100.
-                        progressBar1.Value = ((i * 4400) / hexFileSize);
+                        // 44,000-byte file give 50. Held at the Maximum of 100, which shorter
+                        // lines would pass.
+                        progressBar1.Value = Math.Min((i * 4400) / hexFileSize, progressBar1.Maximum);
                    }
             }
             hexFile.Close();
@@ -140,7 +139,7 @@ namespace RT21_Setup
             mainForm.rotorPort.RtsEnable = true;
             mainForm.rotorPort.NewLine = ";";
             mainForm.RXeventForBoot = false;
-            if (!mainForm.rotorPort.IsOpen) mainForm.rotorPort.Open();
+            if (!mainForm.rotorPort.IsOpen && mainForm.cboPort.Text != "none") mainForm.rotorPort.Open();
             mainForm.StartPolling();
         }
        

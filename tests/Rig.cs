@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RT21_Setup.Tests
+{
+    /// <summary>
+    /// The program started through its own Main, with the controller stand-in on Port when it is
+    /// given options.
+    /// </summary>
+    public sealed class Rig : IDisposable
+    {
+        public const string Port = "/dev/ttyUSB90";
+        public FrmRT21Setup Form;
+        readonly Process controller;
+        readonly StringBuilder output = new StringBuilder();
+
+        [DllImport("libc")]
+        static extern int kill(int pid, int signal);
+
+        public Rig(string controllerOptions = null)
+        {
+            if (controllerOptions != null)
+            {
+                string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+                // A process group of its own, so that Dispose ends socat with it.
+                controller = Process.Start(new ProcessStartInfo("setsid", $"bash {root}/stubs/controller {Port} {controllerOptions}")
+                    { UseShellExecute = false, RedirectStandardOutput = true });
+                controller.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                controller.BeginOutputReadLine();
+                WaitFor(() => ControllerOutput.Contains("controller "));
+            }
+            Thread ui = new Thread(() => typeof(FrmRT21Setup).Assembly.EntryPoint.Invoke(null, null)) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            WaitFor(() => (Form = Application.OpenForms.OfType<FrmRT21Setup>().FirstOrDefault()) != null);
+            OnUI(() => 0);
+        }
+
+        public string ControllerOutput
+        {
+            get { lock (output) return output.ToString(); }
+        }
+
+        public T OnUI<T>(Func<T> action) => (T)Form.Invoke(action);
+
+        public string Heading => OnUI(() => Form.txtHeading.Text);
+
+        public static void WaitFor(Func<bool> done, int seconds = 20)
+        {
+            for (int i = 0; i < seconds * 10 && !done(); i++) Thread.Sleep(100);
+            Assert.True(done(), "timed out; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)));
+        }
+
+        public void ChoosePort()
+        {
+            OnUI(() => Form.cboPort.SelectedItem = Port);
+            WaitFor(() => Heading != "");
+        }
+
+        public void AssertPollingGoesOn()
+        {
+            OnUI(() => Form.txtHeading.Text = "");
+            WaitFor(() => Heading != "");
+        }
+
+        /// <summary>Clicks without waiting for the handler, which may show a dialog.</summary>
+        public static void Click(Form form, string button) =>
+            form.BeginInvoke(new Action(((Button)form.Controls[button]).PerformClick));
+
+        public static Form WaitForForm(string typeName)
+        {
+            Form found = null;
+            WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName)) != null);
+            return found;
+        }
+
+        public static void AnswerMessageBox(DialogResult answer)
+        {
+            Form box = WaitForForm("MessageBoxForm");
+            box.Invoke(new Action(() => box.DialogResult = answer));
+        }
+
+        /// <summary>Types path into the file dialog and presses Open, or Cancel for null.</summary>
+        public static void AnswerFileDialog(string path)
+        {
+            Form dialog = WaitForForm("DialogForm");
+            dialog.Invoke(new Action(() =>
+            {
+                if (path != null)
+                    dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == (path != null ? "Open" : "Cancel")).PerformClick();
+            }));
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                OnUI(() => { Form.Close(); return 0; });
+                WaitFor(() => Application.OpenForms.Count == 0);
+            }
+            finally
+            {
+                if (controller != null) kill(-controller.Id, 15);
+            }
+        }
+    }
+}
