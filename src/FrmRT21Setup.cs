@@ -108,13 +108,17 @@ namespace RT21_Setup
                 try
                 {
                     if (rotorPort.IsOpen) rxByte = rotorPort.ReadByte();
-                    else Thread.Sleep(100);
                 }
                 catch (System.SystemException)
                 {
                     // Timed out, or the port was closed under the read.
                 }
-                if (rxByte < 0) continue;
+                if (rxByte < 0)
+                {
+                    // Closed, silent or gone: wait rather than spin.
+                    Thread.Sleep(100);
+                    continue;
+                }
                 if (RXeventForBoot) InputChar = rxByte;
                 else if (rxByte != ';') reply += (char)rxByte;
                 else

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -75,7 +76,10 @@ namespace RT21_Setup.Tests
             rig.ChoosePort();
             Rig.Click(rig.Form, "btnLoadFirmware");
             Rig.AnswerFileDialog(path);
-            Rig.Click(Rig.WaitForForm("frmBootload"), "upload");
+            // A click dispatched by the file dialog's own message loop would find no file open.
+            Form loader = Rig.WaitForForm("frmBootload");
+            Rig.WaitFor(() => typeof(frmBootload).GetField("hexFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loader) != null);
+            Rig.Click(loader, "upload");
         }
 
         static void AssertPortRestored(Rig rig)

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -18,10 +17,12 @@ namespace RT21_Setup.Tests
     /// </summary>
     public sealed class Rig : IDisposable
     {
-        public const string Port = "/dev/ttyUSB90";
+        static int rigs = 0;
+        // A link of its own, so that a stand-in still ending cannot answer for the next one.
+        public readonly string Port = "/dev/ttyUSB" + (90 + rigs++);
         public FrmRT21Setup Form;
         readonly Process controller;
-        readonly StringBuilder output = new StringBuilder();
+        readonly string log;
 
         [DllImport("libc")]
         static extern int kill(int pid, int signal);
@@ -31,11 +32,10 @@ namespace RT21_Setup.Tests
             if (controllerOptions != null)
             {
                 string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+                log = Path.GetTempPath() + Path.GetFileName(Port) + ".log";
+                File.WriteAllText(log, "");
                 // A process group of its own, so that Dispose ends socat with it.
-                controller = Process.Start(new ProcessStartInfo("setsid", $"bash {root}/stubs/controller {Port} {controllerOptions}")
-                    { UseShellExecute = false, RedirectStandardOutput = true });
-                controller.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
-                controller.BeginOutputReadLine();
+                controller = Process.Start("setsid", $"sh -c \"exec bash {root}/stubs/controller {Port} {controllerOptions} > {log} 2>&1\"");
                 WaitFor(() => ControllerOutput.Contains("controller "));
             }
             Thread ui = new Thread(() => typeof(FrmRT21Setup).Assembly.EntryPoint.Invoke(null, null)) { IsBackground = true };
@@ -45,10 +45,7 @@ namespace RT21_Setup.Tests
             OnUI(() => 0);
         }
 
-        public string ControllerOutput
-        {
-            get { lock (output) return output.ToString(); }
-        }
+        public string ControllerOutput => File.ReadAllText(log);
 
         public T OnUI<T>(Func<T> action) => (T)Form.Invoke(action);
 
