@@ -57,6 +57,7 @@ namespace RT21_Setup
                         break;
                      }
                   }
+                  mainForm.StopPolling();
                   System.Threading.Thread.Sleep(3000);
                 }
 

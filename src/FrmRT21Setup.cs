@@ -8,9 +8,6 @@ namespace RT21_Setup
 {
     public partial class FrmRT21Setup : Form
     {
-        /// <summary>
-        /// Signature for marshalling label text updates from background threads onto the UI thread.
-        /// </summary>
         private delegate void updateLabelTextDelegate(string newText);
 
         public bool OKRotor = false;

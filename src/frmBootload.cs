@@ -80,6 +80,7 @@ namespace RT21_Setup
             catch (System.SystemException)
             {
                 MessageBox.Show("Cannot Open Rotor Port");
+                return;
             }
             mainForm.RXeventForBoot = true;
 
@@ -139,7 +140,15 @@ namespace RT21_Setup
             mainForm.rotorPort.RtsEnable = true;
             mainForm.rotorPort.NewLine = ";";
             mainForm.RXeventForBoot = false;
-            if (!mainForm.rotorPort.IsOpen && mainForm.cboPort.Text != "none") mainForm.rotorPort.Open();
+            if (hexFile != null) hexFile.Close();
+            try
+            {
+                if (!mainForm.rotorPort.IsOpen && mainForm.cboPort.Text != "none") mainForm.rotorPort.Open();
+            }
+            catch (System.SystemException)
+            {
+                MessageBox.Show("Cannot Open Rotor Port");
+            }
             mainForm.StartPolling();
         }
        

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -68,18 +69,20 @@ namespace RT21_Setup.Tests
 
         const string Record = ":10000000000102030405060708090A0B0C0D0E0F78\n";
 
-        static void LoadFirmware(Rig rig, string hex)
+        static IAsyncResult LoadFirmware(Rig rig, string hex, bool unplugged = false)
         {
             string path = Path.GetTempPath() + "rt21-test.hex";
             File.WriteAllText(path, hex);
             rig.OnUI(() => rig.Form.cboBaud.SelectedItem = "19200");
             rig.ChoosePort();
+            if (unplugged) rig.Unplug();
             Rig.Click(rig.Form, "btnLoadFirmware");
+            if (unplugged) Rig.AnswerMessageBox(DialogResult.OK);
             Rig.AnswerFileDialog(path);
             // A click dispatched by the file dialog's own message loop would find no file open.
             Form loader = Rig.WaitForForm("frmBootload");
             Rig.WaitFor(() => typeof(frmBootload).GetField("hexFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loader) != null);
-            Rig.Click(loader, "upload");
+            return Rig.Click(loader, "upload");
         }
 
         static void AssertPortRestored(Rig rig)
@@ -113,6 +116,22 @@ namespace RT21_Setup.Tests
                 Rig.AnswerMessageBox(DialogResult.OK);
                 AssertPortRestored(rig);
                 Assert.DoesNotContain("boot:", rig.ControllerOutput);
+            }
+        }
+
+        [Fact]
+        public void UnpluggedControllerStopsUploadAndClosesLoader()
+        {
+            using (Rig rig = new Rig(""))
+            {
+                IAsyncResult upload = LoadFirmware(rig, Record, true);
+                Rig.AnswerMessageBox(DialogResult.OK);
+                rig.Form.EndInvoke(upload);
+                Form loader = Rig.WaitForForm("frmBootload");
+                IAsyncResult close = loader.BeginInvoke(new Action(loader.Close));
+                Rig.AnswerMessageBox(DialogResult.OK);
+                rig.Form.EndInvoke(close);
+                Rig.WaitFor(() => Application.OpenForms.Count == 1);
             }
         }
 

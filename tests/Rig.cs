@@ -70,7 +70,7 @@ namespace RT21_Setup.Tests
         }
 
         /// <summary>Clicks without waiting for the handler, which may show a dialog.</summary>
-        public static void Click(Form form, string button) =>
+        public static IAsyncResult Click(Form form, string button) =>
             form.BeginInvoke(new Action(((Button)form.Controls[button]).PerformClick));
 
         public static Form WaitForForm(string typeName)
@@ -96,6 +96,12 @@ namespace RT21_Setup.Tests
                     dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 dialog.Controls.OfType<Button>().First(b => b.Text == (path != null ? "Open" : "Cancel")).PerformClick();
             }));
+        }
+
+        public void Unplug()
+        {
+            kill(-controller.Id, 15);
+            WaitFor(() => !File.Exists(Port));
         }
 
         public void Dispose()
