@@ -45,8 +45,8 @@ namespace RT21_Setup
                   mainForm.StartPolling();
                   while (mainForm.ElapsedTicks(1) < 1800)
                   {
-                     if (x == 1) mainForm.lblStatustOutput.Text = "ORION: Finding CCW Limit Switch";
-                     if (x == 2) mainForm.lblStatustOutput.Text = "ORION: Making sure we're at the CCW Limit switch";
+                     if (x == 1) mainForm.lblStatusOutput.Text = "ORION: Finding CCW Limit Switch";
+                     if (x == 2) mainForm.lblStatusOutput.Text = "ORION: Making sure we're at the CCW Limit switch";
 
                      string lastvalueread = mainForm.txtHeading.Text;
                      // A heading unchanged over 2 s is taken as stopped; the tick limit ends the
@@ -61,7 +61,7 @@ namespace RT21_Setup
                   System.Threading.Thread.Sleep(3000);
                 }
 
-                mainForm.lblStatustOutput.Text = "ORION: Found the CCW Limit Switch";
+                mainForm.lblStatusOutput.Text = "ORION: Found the CCW Limit Switch";
                 mainForm.StopPolling();
                 System.Threading.Thread.Sleep(3000);
                 mainForm.GetRotorData("WG010");
@@ -77,7 +77,7 @@ namespace RT21_Setup
                 mainForm.GetRotorData("AP1" + mainForm.Convert_Head_Leadzeros(COORDS) + CR);
 
                 mainForm.OKRotor = true;
-                mainForm.lblStatustOutput.Text = "ORION: Turning CW back to Center of Rotation, " + COORDS;
+                mainForm.lblStatusOutput.Text = "ORION: Turning CW back to Center of Rotation, " + COORDS;
                 mainForm.ResetTimer(1);
                 // Heading set once back at centre: offset 0 gives 180, and offset 180 gives 360,
                 // which is not wrapped.
@@ -96,14 +96,14 @@ namespace RT21_Setup
                 // Reaching the tick limit without the heading settling leads to the error branch.
                 if (mainForm.ElapsedTicks(1) <= 1200)
                 {
-                    mainForm.lblStatustOutput.Text = "ORION: Recalibrating to Center "+AZVAL;
+                    mainForm.lblStatusOutput.Text = "ORION: Recalibrating to Center "+AZVAL;
                     mainForm.StopPolling();
                     System.Threading.Thread.Sleep(1000);
                     mainForm.GetRotorData("AW1" + mainForm.Convert_Head_Leadzeros(AZVAL));
                     System.Threading.Thread.Sleep(250);
-                    mainForm.lblStatustOutput.Text = "ORION: Auto Calibrate Complete";
+                    mainForm.lblStatusOutput.Text = "ORION: Auto Calibrate Complete";
                     System.Threading.Thread.Sleep(2000);
-                    mainForm.lblStatustOutput.Text = "";
+                    mainForm.lblStatusOutput.Text = "";
                 }
                 else
                 {

@@ -26,7 +26,7 @@ namespace RT21_Setup
             this.lblRXLed = new System.Windows.Forms.Label();
             this.btnCalibrateOrion = new System.Windows.Forms.Button();
             this.btnLoadFirmware = new System.Windows.Forms.Button();
-            this.lblStatustOutput = new System.Windows.Forms.Label();
+            this.lblStatusOutput = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // rotorPort
@@ -104,11 +104,11 @@ namespace RT21_Setup
             this.btnLoadFirmware.UseVisualStyleBackColor = true;
             this.btnLoadFirmware.Click += new System.EventHandler(this.btnLoadFirmware_Click);
             // 
-            // lblStatustOutput
+            // lblStatusOutput
             // 
-            this.lblStatustOutput.Location = new System.Drawing.Point(12, 120);
-            this.lblStatustOutput.Name = "lblStatustOutput";
-            this.lblStatustOutput.Size = new System.Drawing.Size(338, 20);
+            this.lblStatusOutput.Location = new System.Drawing.Point(12, 120);
+            this.lblStatusOutput.Name = "lblStatusOutput";
+            this.lblStatusOutput.Size = new System.Drawing.Size(338, 20);
             // 
             // FrmRT21Setup
             // 
@@ -122,7 +122,7 @@ namespace RT21_Setup
             this.Controls.Add(this.lblRXLed);
             this.Controls.Add(this.btnCalibrateOrion);
             this.Controls.Add(this.btnLoadFirmware);
-            this.Controls.Add(this.lblStatustOutput);
+            this.Controls.Add(this.lblStatusOutput);
             this.Name = "FrmRT21Setup";
             this.Text = "RT21 Setup";
             this.Load += new System.EventHandler(this.FrmRT21Setup_Load);
@@ -141,6 +141,6 @@ namespace RT21_Setup
         private System.Windows.Forms.Label lblRXLed;
         private System.Windows.Forms.Button btnCalibrateOrion;
         private System.Windows.Forms.Button btnLoadFirmware;
-        public System.Windows.Forms.Label lblStatustOutput;
+        public System.Windows.Forms.Label lblStatusOutput;
     }
 }

@@ -45,10 +45,10 @@ namespace RT21_Setup.Tests
                 Rig.WaitFor(() => rig.OnUI(() => rig.Form.lblOffset.Text) == offset);
                 Rig.Click(rig.Form, "btnCalibrateOrion");
                 Rig.AnswerMessageBox(DialogResult.OK);
-                Rig.WaitFor(() => rig.OnUI(() => rig.Form.lblStatustOutput.Text) == "ORION: Auto Calibrate Complete", 120);
+                Rig.WaitFor(() => rig.OnUI(() => rig.Form.lblStatusOutput.Text) == "ORION: Auto Calibrate Complete", 120);
                 // Polling, stopped while the heading is set, shows it once it goes on.
                 Rig.WaitFor(() => rig.Heading == heading);
-                Assert.Equal("", rig.OnUI(() => rig.Form.lblStatustOutput.Text));
+                Assert.Equal("", rig.OnUI(() => rig.Form.lblStatusOutput.Text));
                 Assert.Contains("> AP1" + (offset == "0" ? "194" : "014"), rig.ControllerOutput);
             }
         }
