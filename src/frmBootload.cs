@@ -11,11 +11,11 @@ namespace RT21_Setup
         FrmRT21Setup mainForm;
         int hexFileSize = 0;
 
-        public frmBootload(FrmRT21Setup Form)
+        public frmBootload(FrmRT21Setup form)
         {
             InitializeComponent();
 
-            mainForm = Form;
+            mainForm = form;
             // Reopens the port with the main form's settings; with "none" the port is left as it
             // is.
             if (mainForm.cboPort.Text != "none")
