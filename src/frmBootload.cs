@@ -48,8 +48,7 @@ namespace RT21_Setup
               {
                   // Cancel closes the form and leaves hexFile null.
                   hexFile = new StreamReader(fileToLoad.FileName); 
-                  System.IO.FileInfo fi = new System.IO.FileInfo(fileToLoad.FileName);
-                  hexFileSize = (int)fi.Length;
+                  hexFileSize = (int)new FileInfo(fileToLoad.FileName).Length;
               } 
               else 
               {
